@@ -1,12 +1,12 @@
-// The start: does the loader's part (adds the plugin, which binds its settings and patches) and the
-// game's (one scene, one portal, frames until the teleport ends), then prints where each pet stands.
+// The start: the loader's part (the plugin binds its settings and patches) and the game's (one
+// scene and one portal), then where each pet stands and looks.
 using TPWolves;
 using UnityEngine;
 
 new GameObject().AddComponent<Plugin>();
 Player player = new GameObject().AddComponent<Player>();
 player.m_sneaking = args.Length > 0 && args[0] == "sneak";
-// Six wolves at x = 3 to 18: four tamed and following, one tamed and idle, one wild and following.
+// Wolves at x = 3 to 18: four tamed and following, one tamed and idle, one wild and following.
 for (int i = 1; i <= 6; i++)
 {
     GameObject wolf = new GameObject();

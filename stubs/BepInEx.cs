@@ -1,5 +1,5 @@
-// Stand-in for the BepInEx mod loader, which can't be had here: the plugin attributes and a
-// settings file read from BepInEx/config/<plugin id>.cfg under the working folder.
+// Stand-in for the BepInEx mod loader, which can't be had here: the plugin attributes and the
+// settings file BepInEx/config/<plugin id>.cfg under the working folder.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -36,19 +36,17 @@ namespace BepInEx.Configuration
 {
     public class ConfigFile
     {
-        // "section.key" to the value the file sets as "key = value" under "[section]".
+        // "section.key" to the value set as "key = value" under "[section]".
         private readonly Dictionary<string, string> values = new Dictionary<string, string>();
 
         public ConfigFile(string path)
         {
-            if (!File.Exists(path)) return;
             string section = "";
-            foreach (string line in File.ReadAllLines(path))
+            foreach (string line in File.Exists(path) ? File.ReadAllLines(path) : new string[0])
             {
-                string text = line.Trim();
-                int equals = text.IndexOf('=');
-                if (text.StartsWith("[")) section = text.Trim('[', ']');
-                else if (equals > 0 && !text.StartsWith("#")) values[section + "." + text.Substring(0, equals).Trim()] = text.Substring(equals + 1).Trim();
+                string[] pair = line.Split('=');
+                if (line.StartsWith("[")) section = line.Trim('[', ']', ' ');
+                else if (pair.Length == 2) values[section + "." + pair[0].Trim()] = pair[1].Trim();
             }
         }
 

@@ -5,15 +5,15 @@ using UnityEngine;
 
 public class Character : MonoBehaviour
 {
-    private static readonly List<Character> characters = new List<Character>();
+    private static readonly List<Character> all = new List<Character>();
     public bool m_tamed;
     public Vector3 m_lookDir;
 
-    public Character() { characters.Add(this); }
+    public Character() { all.Add(this); }
 
     public static void GetCharactersInRange(Vector3 point, float radius, List<Character> characters)
     {
-        foreach (Character character in Character.characters)
+        foreach (Character character in all)
         {
             Vector3 p = character.transform.position;
             float dx = p.x - point.x, dy = p.y - point.y, dz = p.z - point.z;
@@ -44,17 +44,11 @@ public class Player : Character
         m_teleporting = true;
     }
 
-    // Called once a frame: the player stands at the target once the timer is past 2, and the
-    // teleport ends once it is past 8.
+    // Once a frame: the player stands at the target past 2 and the teleport ends past 8.
     public void UpdateTeleport(float dt)
     {
-        if (!m_teleporting) return;
         m_teleportTimer += dt;
-        if (m_teleportTimer > 2)
-        {
-            transform.position = m_teleportTargetPos;
-            transform.rotation = m_teleportTargetRot;
-        }
+        if (m_teleportTimer > 2) transform.position = m_teleportTargetPos;
         if (m_teleportTimer > 8) m_teleporting = false;
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine, which can't be had here: only the members that the plugin and
-// the example call, doing the real sums.
+// the example call.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -27,7 +27,7 @@ namespace UnityEngine
         public float x, y, z, w;
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
-        // Rotates v: v + w t + u x t, where u is the vector part and t = 2 u x v.
+        // v + w t + u x t, where u is the vector part and t = 2 u x v.
         public static Vector3 operator *(Quaternion q, Vector3 v)
         {
             float tx = 2 * (q.y * v.z - q.z * v.y), ty = 2 * (q.z * v.x - q.x * v.z), tz = 2 * (q.x * v.y - q.y * v.x);
@@ -72,12 +72,11 @@ namespace UnityEngine
         public Transform transform = new Transform();
         private readonly List<Component> components = new List<Component>();
 
-        // Like the engine, calls the new component's Awake.
         public T AddComponent<T>() where T : Component, new()
         {
             T component = new T { gameObject = this };
             components.Add(component);
-            typeof(T).GetMethod("Awake", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(component, null);
+            typeof(T).GetMethod("Awake", BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(component, null);
             return component;
         }
 
@@ -91,7 +90,5 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 
-    public class MonoBehaviour : Component
-    {
-    }
+    public class MonoBehaviour : Component { }
 }
