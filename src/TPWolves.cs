@@ -57,10 +57,10 @@ namespace TPWolves
                 foreach (Character pet in Plugin.Pets)
                 {
                     // Adding a random point in the unit circle to (1, 0) puts each pet at x
-                    // between 0 and 2 and y between -1 and 1, so several pets do not land on the
-                    // same spot.
+                    // between 0 and 2 and z between -1 and 1, half a unit up, so several pets do
+                    // not land on the same spot.
                     Vector2 offsetxy = new Vector2(1, 0) + UnityEngine.Random.insideUnitCircle;
-                    Vector3 offset = new Vector3(offsetxy.x, offsetxy.y, 0.5f);
+                    Vector3 offset = new Vector3(offsetxy.x, 0.5f, offsetxy.y);
                     Vector3 lookDir = ___m_teleportTargetRot * Vector3.forward;
                     pet.transform.position = ___m_teleportTargetPos + offset;
                     pet.transform.rotation = ___m_teleportTargetRot;
