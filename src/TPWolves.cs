@@ -80,7 +80,7 @@ namespace TPWolves
             // keeps pets from an earlier teleport from being moved again.
             Plugin.Pets.Clear();
             List<Character> characters = new List<Character>();
-            Character.GetCharactersInRange(__instance.transform.position, Plugin.detectionRange.Value, characters);
+            Character.GetCharactersInRange(__instance.transform.position, __instance.IsSneaking() ? Plugin.sneakDetectionRange.Value : Plugin.detectionRange.Value, characters);
             int n = 0;
             foreach (Character character in characters)
             {
