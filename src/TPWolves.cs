@@ -106,7 +106,7 @@ namespace TPWolves
             }
             // n counts all qualifying animals, including those over the cap, so the log shows how
             // many were left behind.
-            Debug.Log("Teleported " + Plugin.Pets.Count.ToString() + " out of " + n.ToString() + " animals.");
+            Debug.Log("Teleported " + Plugin.Pets.Count + " out of " + n + " animals.");
         }
     }
 }
